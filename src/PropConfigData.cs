@@ -1,0 +1,4 @@
+public class PropConfigData
+{
+	public enum PropType { MagntProp, FireProp, InvincibleSpeedUp, ChangeScoreToCoinProp }
+}

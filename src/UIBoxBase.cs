@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class UIBoxBase : MonoBehaviour
+{
+	public virtual void Init()
+	{
+	}
+
+	public virtual void Show() { gameObject.SetActive(true); }
+
+	public virtual void Hide() { gameObject.SetActive(false); }
+
+	public virtual void Back() { Hide(); }
+}
