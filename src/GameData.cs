@@ -33,51 +33,38 @@ public class GameData : SingletonBase<GameData>
 	public float oilTime
 	{
 		get { return oilTimeValue; }
-		set
-		{
-			oilTimeValue = value;
-			OilTimeChangeEvent?.Invoke(value);
-		}
+		set { Change(ref oilTimeValue, value, OilTimeChangeEvent); }
 	}
 
 	public float Power
 	{
 		get { return powerValue; }
-		set
-		{
-			powerValue = value;
-			PowerChangeEvent?.Invoke(value);
-		}
+		set { Change(ref powerValue, value, PowerChangeEvent); }
 	}
 
 	public float curExperience
 	{
 		get { return experienceValue; }
-		set
-		{
-			experienceValue = value;
-			ExperienceChangeEvnet?.Invoke(value);
-		}
+		set { Change(ref experienceValue, value, ExperienceChangeEvnet); }
 	}
 
 	public int curCoin
 	{
 		get { return coinValue; }
-		set
-		{
-			coinValue = value;
-			CoinChangeEvnet?.Invoke(value);
-		}
+		set { Change(ref coinValue, value, CoinChangeEvnet); }
 	}
 
 	public bool IsPause
 	{
 		get { return isPause; }
-		set
-		{
-			isPause = value;
-			IsPauseChangeEvent?.Invoke(value);
-		}
+		set { Change(ref isPause, value, IsPauseChangeEvent); }
+	}
+
+	// Sets the value and tells the HUD through its event.
+	void Change<T>(ref T field, T value, Action<T> changeEvent)
+	{
+		field = value;
+		changeEvent?.Invoke(value);
 	}
 
 	public int selectedModelId
