@@ -657,7 +657,7 @@ public class GamePlayerUIControllor : UIBoxBase
 			{
 				yield return 0;
 			}
-			countTime -= Time.fixedDeltaTime;
+			countTime -= Time.deltaTime;
 			// The bar width runs from 98 down to 0 as countTime runs out.
 			crossCarProgressFront.dimensions = new Vector2(98f * countTime / crossCarTime, 5);
 			yield return 0;
