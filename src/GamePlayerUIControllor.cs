@@ -650,7 +650,6 @@ public class GamePlayerUIControllor : UIBoxBase
 
 	IEnumerator CrossCarEffect()
 	{
-		float tempTime=countTime;
 		while (countTime > 0)
 		{
 			while (GameData.Instance.isPause)
